@@ -519,6 +519,7 @@ namespace DAL.Diverses.Forms
 							adapter1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableRIRechnungsdatum));
 							adapter1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@RENR", Convert.ToInt32(tableRow["Rechnungsnummer"])));
 							adapter1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@KUNDENID", Convert.ToString(tableRow["KundenID"])));
+							adapter1.UpdateCommand.ExecuteNonQuery();
 						}
 					}
 					//Ende Kundeninfo-----------------------------------------------

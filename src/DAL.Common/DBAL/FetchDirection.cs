@@ -1,0 +1,10 @@
+namespace DAL.Common.DBAL
+{
+	/// <summary>
+	/// Woher ein Datensatz gelesen wird
+	/// </summary>
+	public enum FetchDirection
+	{
+		ClientServer
+	}
+}

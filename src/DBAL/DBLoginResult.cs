@@ -1,0 +1,11 @@
+namespace DBAL
+{
+	/// <summary>
+	/// Ergebnis des Server-Login-Dialogs
+	/// </summary>
+	public enum DBLoginResult
+	{
+		OK,
+		Break
+	}
+}

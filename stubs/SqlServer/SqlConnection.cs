@@ -1,0 +1,83 @@
+// Stand-in for Microsoft SQL Server (and its client SqlClient), which can't be had here.
+// A server is a folder; each of its databases is a SQLite file "<name>.db" in it (Mono.Data.Sqlite,
+// GUIDs kept as text). Sign-in is not rebuilt: any login is taken. The T-SQL that GalleLin sends is run
+// by TSql (TSql.cs). DBAL reaches it through the ADO.NET interfaces, as it would reach SqlClient.
+using System;
+using System.Data;
+using System.IO;
+using Mono.Data.Sqlite;
+
+namespace SqlServer
+{
+	public class SqlConnection : IDbConnection
+	{
+		private SqliteConnection _Sqlite;
+		private string _Server = "";
+		private string _Database = "";
+
+		public SqlConnection() {}
+		public SqlConnection(string connectionString) { this.ConnectionString = connectionString; }
+
+		internal SqliteConnection Sqlite { get { return this._Sqlite; } }
+		internal string ServerFolder { get { return this._Server; } }
+
+		/// <summary>"Data Source=server folder;Initial Catalog=database;User ID=...;Password=..."</summary>
+		public string ConnectionString
+		{
+			get { return "Data Source=" + this._Server + ";Initial Catalog=" + this._Database; }
+			set
+			{
+				foreach(string part in value.Split(';'))
+				{
+					int i = part.IndexOf('=');
+					if(i < 0) continue;
+					string key = part.Substring(0, i).Trim().ToLowerInvariant();
+					string val = part.Substring(i + 1).Trim();
+					if(key == "data source" || key == "server") this._Server = val;
+					if(key == "initial catalog" || key == "database") this._Database = val;
+				}
+			}
+		}
+
+		public int ConnectionTimeout { get { return 15; } }
+		public string Database { get { return this._Database; } }
+		public ConnectionState State { get { return this._Sqlite == null ? ConnectionState.Closed : ConnectionState.Open; } }
+
+		public void Open()
+		{
+			if(this._Server == "" || !Directory.Exists(this._Server))
+				throw new DataException("Der SQL Server '" + this._Server + "' wurde nicht gefunden oder ist nicht erreichbar.");
+			string file = Path.Combine(this._Server, this._Database + ".db");
+			if(!File.Exists(file))
+				throw new DataException("Die Datenbank '" + this._Database + "' ist auf dem Server '" + this._Server + "' nicht vorhanden.");
+			SqliteFunction.RegisterFunction(typeof(NewId));
+			this._Sqlite = new SqliteConnection("Data Source=" + file + ";Version=3;BinaryGUID=False");
+			this._Sqlite.Open();
+		}
+
+		public void Close()
+		{
+			if(this._Sqlite != null) this._Sqlite.Dispose();
+			this._Sqlite = null;
+		}
+
+		public void Dispose() { this.Close(); }
+
+		public IDbCommand CreateCommand() { return new SqlCommand(null, this); }
+		public IDbTransaction BeginTransaction() { return this._Sqlite.BeginTransaction(); }
+		public IDbTransaction BeginTransaction(IsolationLevel il) { return this._Sqlite.BeginTransaction(il); }
+		public void ChangeDatabase(string databaseName)
+		{
+			this.Close();
+			this._Database = databaseName;
+			this.Open();
+		}
+
+		/// <summary>NEWID(): a new GUID, as text like the GUIDs of the tables.</summary>
+		[SqliteFunction(Name = "NEWID", Arguments = 0, FuncType = FunctionType.Scalar)]
+		private class NewId : SqliteFunction
+		{
+			public override object Invoke(object[] args) { return Guid.NewGuid().ToString(); }
+		}
+	}
+}
