@@ -13,7 +13,8 @@ namespace DAL.Common.Forms
 			PrintPreviewDialog dlg = new PrintPreviewDialog();
 			dlg.Document = Report;
 			dlg.Text = "Druckvorschau";
-			dlg.WindowState = FormWindowState.Maximized;
+			dlg.Size = new System.Drawing.Size(900, 750);
+			dlg.StartPosition = FormStartPosition.CenterScreen;
 			dlg.ShowDialog();
 		}
 	}

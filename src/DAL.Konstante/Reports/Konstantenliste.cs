@@ -33,7 +33,8 @@ namespace DAL.Konstante.Reports
 		{
 			base.OnPrintPage(e);
 			Graphics g = e.Graphics;
-			Rectangle r = e.MarginBounds;
+			g.PageUnit = GraphicsUnit.Point;
+			RectangleF r = new RectangleF(e.MarginBounds.Left * 0.72f, e.MarginBounds.Top * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
 			using(Font Titel = new Font("Arial", 16, FontStyle.Bold))
 			using(Font Text = new Font("Arial", 9))
 			using(Font Fett = new Font("Arial", 9, FontStyle.Bold))
@@ -41,15 +42,16 @@ namespace DAL.Konstante.Reports
 				float y = r.Top;
 				g.DrawString("Konstantenliste", Titel, Brushes.Black, r.Left, y);
 				y += Titel.GetHeight(g) + 4;
-				SizeF Beschreibung = g.MeasureString(this._Liste.Description.Trim(), Text, r.Width);
-				g.DrawString(this._Liste.Description.Trim(), Text, Brushes.Black, new RectangleF(r.Left, y, r.Width, Beschreibung.Height));
-				y += Beschreibung.Height + 10;
-				float[] x = { r.Left, r.Left + 110, r.Left + 170, r.Left + 450 };
+				foreach(string Zeile in this._Liste.Description.Trim().Split('\n'))
+				{
+					g.DrawString(Zeile, Text, Brushes.Black, r.Left, y);
+					y += Text.GetHeight(g);
+				}
+				y += 10;
+				float[] x = { r.Left, r.Left + 95, r.Left + 140, r.Left + 370 };
 				string[] Kopf = { "Kennung", "Nummer", "Bezeichnung", "Wert" };
 				for(int i = 0; i < 4; i++) g.DrawString(Kopf[i], Fett, Brushes.Black, x[i], y);
-				y += Fett.GetHeight(g) + 2;
-				g.DrawLine(Pens.Black, r.Left, y, r.Right, y);
-				y += 4;
+				y += Fett.GetHeight(g) + 6;
 				float Höhe = Text.GetHeight(g) + 2;
 				while(this._Zeile < this._Liste.Count && y + Höhe <= r.Bottom)
 				{
@@ -57,8 +59,8 @@ namespace DAL.Konstante.Reports
 					string[] Spalten = { k.Kennung, k.Nummer.ToString(), k.Bezeichnung, k.Wert };
 					for(int i = 0; i < 4; i++)
 					{
-						float Breite = (i < 3 ? x[i + 1] : r.Right) - x[i] - 4;
-						g.DrawString(Spalten[i], Text, Brushes.Black, new RectangleF(x[i], y, Breite, Höhe), new StringFormat(StringFormatFlags.NoWrap));
+						string Spalte = Spalten[i].Length > 40 ? Spalten[i].Substring(0, 40) : Spalten[i];
+						g.DrawString(Spalte, Text, Brushes.Black, x[i], y);
 					}
 					y += Höhe;
 				}
