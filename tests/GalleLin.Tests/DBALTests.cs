@@ -1,0 +1,77 @@
+using System;
+using System.Data;
+using DBAL;
+using DAL.Common;
+using DAL.Stammdaten;
+using Xunit;
+
+namespace GalleLin.Tests
+{
+	public class DBALTests
+	{
+		[Fact]
+		public void Tabellennamen_ersetzen_die_Platzhalter()
+		{
+			Tabellennamen tn = new Tabellennamen("F01_", "ADR", "ART", "KON", "TXT");
+			Assert.Equal("SELECT * FROM ADR, ART, KON, TXT, F01_AUFTRÄGE",
+				tn.ReplaceTablenames("SELECT * FROM $ADRESSEN$, $ARTIKEL$, $KONSTANTEN$, $TEXTBAUSTEINE$, $AUFTRÄGE$"));
+			Assert.Equal("F01_ARTIKELZUSATZDATEN", tn.ReplaceTablenames("$ARTIKELZUSATZDATEN$"));
+			Assert.Equal("DROP TABLE ADR_WerbeCodes WHERE o.name = 'ADR_WerbeCodes'", tn.ReplaceTablenames("DROP TABLE $ADRESSEN$_WerbeCodes WHERE o.name = '$ADRESSEN$_WerbeCodes'"));
+		}
+
+		[Fact]
+		public void Ein_fehlender_Server_meldet_sich_beim_Fehlerhandler_und_beim_Aufrufer()
+		{
+			string Gemeldet = null;
+			ServerErrorProcessingBase.ServerError = delegate(Exception ex) { Gemeldet = ex.Message; };
+			try
+			{
+				ServerConnection con = new ServerConnection();
+				con.Info = new ServerConnectionInfo("/tmp/gibt-es-nicht", new LoginInfo("sa", ""));
+				Exception e = Assert.ThrowsAny<Exception>(() => con.Open());
+				Assert.Contains("/tmp/gibt-es-nicht", e.Message);
+				Assert.Equal(e.Message, Gemeldet);
+
+				Gemeldet = null;
+				ServerErrorProcessingBase.SuspressErrorHandler = true;
+				Assert.ThrowsAny<Exception>(() => con.Open());
+				Assert.Null(Gemeldet);
+			}
+			finally
+			{
+				ServerErrorProcessingBase.ServerError = null;
+				ServerErrorProcessingBase.SuspressErrorHandler = false;
+			}
+		}
+
+		[Fact]
+		public void Ein_Block_mit_zwei_DELETE_löscht_die_richtigen_Zeilen()
+		{
+			FirmenStammdaten fd = Testdatenbank.Firma();
+			Testdatenbank.Sql(fd, "INSERT INTO $ADRESSEN$ (ID, Matchcode, Gelöscht) VALUES ('{00000000-0000-0000-0000-0000000000A1}', 'WEG', 1)");
+			Testdatenbank.Sql(fd, "INSERT INTO $ADRESSEN$ (ID, Matchcode, Gelöscht) VALUES ('00000000-0000-0000-0000-0000000000a2', 'BLEIBT', 0)");
+			Testdatenbank.Sql(fd, "INSERT INTO $ANSPRECHPARTNER$ (ID, KontaktID, AnsprechpartnerID) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000a1', '00000000-0000-0000-0000-0000000000a2')");
+			Testdatenbank.Sql(fd, "INSERT INTO $ANSPRECHPARTNER$ (ID, KontaktID, AnsprechpartnerID) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000a2', '00000000-0000-0000-0000-0000000000a1')");
+			Testdatenbank.Sql(fd, "INSERT INTO $ANSPRECHPARTNER$ (ID, KontaktID, AnsprechpartnerID) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000a2', '00000000-0000-0000-0000-0000000000a2')");
+
+			new DAL.Diverses.Forms.CheckDatabaseControl(fd).ANSPRECHPARTNERprüfen();
+
+			Assert.Equal(1L, Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM $ANSPRECHPARTNER$")));
+			Assert.Equal(2L, Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM $ADRESSEN$")));
+		}
+
+		[Fact]
+		public void IF_mit_Zahl_vor_BEGIN_fügt_nur_einmal_ein()
+		{
+			FirmenStammdaten fd = Testdatenbank.Firma();
+			string Sql = "IF (select count(*) from $KONSTANTEN$ where Kennung = 'TEST' AND Nummer = 7) = 0" +
+				"BEGIN INSERT INTO [$KONSTANTEN$]([ID], [Kennung], [Bezeichnung], [Wert], [Nummer], [Steuerkonstante]) VALUES" +
+				"('{00000000-0000-0000-0000-000000000507}', 'TEST', 'Test', 'x', 7, 0) END " +
+				"IF exists (select * from $KONSTANTEN$ where Kennung = 'TEST') UPDATE $KONSTANTEN$ SET Wert = 'y' WHERE Kennung = 'TEST'";
+			Testdatenbank.Sql(fd, Sql);
+			Testdatenbank.Sql(fd, Sql);
+			Assert.Equal(1L, Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM $KONSTANTEN$ WHERE Kennung = 'TEST'")));
+			Assert.Equal("y", Testdatenbank.Wert(fd, "SELECT Wert FROM $KONSTANTEN$ WHERE ID = '{00000000-0000-0000-0000-000000000507}'"));
+		}
+	}
+}
