@@ -3,7 +3,8 @@
 // on SQLite. The condition of an IF is evaluated by asking SQLite for its value. Translated on the way:
 // N'...' strings, '{guid}' literals (GUIDs are kept as lower-case text), NEWID(), dbo., INFORMATION_SCHEMA.TABLES,
 // BACKUP DATABASE ... TO DISK = '...' (a copy of the database file), and datetime literals
-// 'yyyy-dd-MM hh:mm:ss.fff', which a SQL Server whose login language is German (DATEFORMAT dmy) reads day first.
+// 'yyyy-dd-MM hh:mm:ss.fff', which a SQL Server whose login language is German (DATEFORMAT dmy) reads day first,
+// and ISO 8601 'yyyy-MM-ddThh:mm:ss', which it reads as written; dates are kept as text 'yyyy-MM-dd hh:mm:ss'.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -29,6 +30,7 @@ namespace SqlServer
 
 		private static readonly string[] StatementWords = { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "IF", "BEGIN", "END", "ELSE", "BACKUP", "EXEC" };
 		private static readonly Regex GuidLiteral = new Regex(@"^\{?([0-9a-fA-F]{8}-[0-9a-fA-F]{4}-[0-9a-fA-F]{4}-[0-9a-fA-F]{4}-[0-9a-fA-F]{12})\}?$");
+		private static readonly Regex IsoDateLiteral = new Regex(@"^\d{4}-\d{2}-\d{2}T\d{2}:\d{2}:\d{2}$");
 		private static readonly Regex DmyDateLiteral = new Regex(@"^(\d{4})-(\d{2})-(\d{2}) (\d{2}:\d{2}:\d{2})(\.\d{1,3})?$");
 
 		private SqlConnection _Connection;
@@ -219,7 +221,10 @@ namespace SqlServer
 					Match g = GuidLiteral.Match(s);
 					if(g.Success) s = g.Groups[1].Value.ToLowerInvariant();
 					Match d = DmyDateLiteral.Match(s);
+					if(d.Success && int.Parse(d.Groups[3].Value) > 12)
+						throw new DataException("Bei der Konvertierung eines varchar-Datentyps in einen datetime-Datentyp liegt der Wert '" + s + "' außerhalb des gültigen Bereichs.");
 					if(d.Success) s = d.Groups[1].Value + "-" + d.Groups[3].Value + "-" + d.Groups[2].Value + " " + d.Groups[4].Value;
+					if(IsoDateLiteral.IsMatch(s)) s = s.Replace('T', ' ');
 					sb.Append('\'').Append(s.Replace("'", "''")).Append("' ");
 				}
 				else
