@@ -110,7 +110,7 @@ namespace GalleLin.Tests
 		}
 
 		[Fact]
-		public void Ein_neuerer_Build_wird_still_eingetragen_F7_führt_zur_Serveranmeldung_Escape_beendet()
+		public void Ein_neuerer_Build_wird_still_eingetragen_eine_alte_Version_erinnert_ans_Update_F7_und_Escape()
 		{
 			File.Delete(Config);
 			string Server = Testdatenbank.NeuerServer(13, 2, 30);
@@ -119,6 +119,7 @@ namespace GalleLin.Tests
 			con.ExecuteSQLQuery("UPDATE VERSION SET Build = 1, Datum = '2020-01-01T00:00:00'");
 			con.Close();
 
+			Starten("LoginDialog|TextBoxPassword=schmidt;Login", "Ihre GalleLin Version ist älter als 1 Jahr|OK", "HauptFenster|Close");
 			Starten("LoginDialog|{F7}", "ServerLoginDialog|Abbrechen");
 			VersionItemView v = Version(Server);
 			Assert.Equal(typeof(Programm).Assembly.GetName().Version.Build, v.Build);
