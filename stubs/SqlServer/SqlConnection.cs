@@ -14,6 +14,7 @@ namespace SqlServer
 		private SqliteConnection _Sqlite;
 		private string _Server = "";
 		private string _Database = "";
+		private static bool _NewIdRegistered = false;
 
 		public SqlConnection() {}
 		public SqlConnection(string connectionString) { this.ConnectionString = connectionString; }
@@ -50,7 +51,8 @@ namespace SqlServer
 			string file = Path.Combine(this._Server, this._Database + ".db");
 			if(!File.Exists(file))
 				throw new DataException("Die Datenbank '" + this._Database + "' ist auf dem Server '" + this._Server + "' nicht vorhanden.");
-			SqliteFunction.RegisterFunction(typeof(NewId));
+			if(!_NewIdRegistered) SqliteFunction.RegisterFunction(typeof(NewId));
+			_NewIdRegistered = true;
 			this._Sqlite = new SqliteConnection("Data Source=" + file + ";Version=3;BinaryGUID=False");
 			this._Sqlite.Open();
 		}
