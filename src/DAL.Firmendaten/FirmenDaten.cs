@@ -11,14 +11,12 @@ namespace DAL.Firmendaten
 	public partial class FirmenDaten
 	{
 		public readonly Database Database;
-		public readonly FirmaItemView Firma;
 		public readonly Tabellennamen Tabellennamen;
 		public readonly Konstanten Konstanten;
 
 		public FirmenDaten(Database Database, FirmaItemView Firma)
 		{
 			this.Database = Database;
-			this.Firma = Firma;
 			this.Tabellennamen = new Tabellennamen(Firma.TabellenPräfix, Firma.Adresstabelle, Firma.Artikeltabelle, Firma.Konstantentabelle, Firma.Textbausteintabelle);
 			this.Konstanten = new Konstanten(this);
 		}

@@ -26,7 +26,7 @@ namespace DAL.Konstante
 		/// <summary>Die Konstanten einer Kennung, sortiert nach Nummer</summary>
 		public KonstantenViewList this[KonstantenKennung Kennung]
 		{
-			get { return this.Lesen(" WHERE Kennung=@Kennung", KonstantenItemView.KennungText(Kennung)); }
+			get { return this.Lesen(" WHERE Kennung=@Kennung", Kennung.ToString().ToUpper()); }
 		}
 
 		private KonstantenViewList Lesen(string Where, string Kennung)

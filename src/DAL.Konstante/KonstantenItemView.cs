@@ -26,15 +26,6 @@ namespace DAL.Konstante
 		{
 			return this.Bezeichnung;
 		}
-
-		internal static string KennungText(KonstantenKennung Kennung)
-		{
-			switch(Kennung)
-			{
-				case KonstantenKennung.Lagerbuchhaltung:	return "LAGERBUCHH";
-				default:									return Kennung.ToString().ToUpper();
-			}
-		}
 	}
 
 	/// <summary>Kennungen der Konstanten</summary>

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft SQL Server's T-SQL engine: parses a batch as SQL Server would (statements with or
-// without ';', BEGIN ... END blocks, IF <condition> <statement> [ELSE <statement>]) and runs each statement
+// without ';', BEGIN ... END blocks, IF <condition> <statement>) and runs each statement
 // on SQLite. The condition of an IF is evaluated by asking SQLite for its value. Translated on the way:
 // N'...' strings, '{guid}' literals (GUIDs are kept as lower-case text), NEWID(), dbo., INFORMATION_SCHEMA.TABLES,
 // BACKUP DATABASE ... TO DISK = '...' (a copy of the database file), and datetime literals
@@ -28,7 +28,7 @@ namespace SqlServer
 			public bool Is(string word) { return this.Kind == Kind.Word && string.Equals(this.Text, word, StringComparison.OrdinalIgnoreCase); }
 		}
 
-		private static readonly string[] StatementWords = { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "IF", "BEGIN", "END", "ELSE", "BACKUP", "EXEC" };
+		private static readonly string[] StatementWords = { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "IF", "BEGIN", "END", "BACKUP", "EXEC" };
 		private static readonly Regex GuidLiteral = new Regex(@"^\{?([0-9a-fA-F]{8}-[0-9a-fA-F]{4}-[0-9a-fA-F]{4}-[0-9a-fA-F]{4}-[0-9a-fA-F]{12})\}?$");
 		private static readonly Regex IsoDateLiteral = new Regex(@"^\d{4}-\d{2}-\d{2}T\d{2}:\d{2}:\d{2}$");
 		private static readonly Regex DmyDateLiteral = new Regex(@"^(\d{4})-(\d{2})-(\d{2}) (\d{2}:\d{2}:\d{2})(\.\d{1,3})?$");
@@ -64,7 +64,7 @@ namespace SqlServer
 
 		#region Parser
 		private class Block { public List<object> Statements = new List<object>(); }
-		private class IfStatement { public List<Token> Condition = new List<Token>(); public object Then; public object Else; }
+		private class IfStatement { public List<Token> Condition = new List<Token>(); public object Then; }
 
 		private Token Peek { get { return this._Pos < this._Tokens.Count ? this._Tokens[this._Pos] : null; } }
 
@@ -83,7 +83,6 @@ namespace SqlServer
 			if(t.Is("BEGIN"))
 			{
 				this._Pos++;
-				if(this.Peek != null && (this.Peek.Is("TRAN") || this.Peek.Is("TRANSACTION"))) { this._Pos++; return null; }
 				Block block = new Block();
 				while(this.Peek != null && !this.Peek.Is("END"))
 				{
@@ -108,18 +107,12 @@ namespace SqlServer
 				}
 				if(ifs.Condition.Count == 0 || this.Peek == null) throw new DataException("Falsche Syntax nach IF.");
 				ifs.Then = this.ParseStatement();
-				if(this.Peek != null && this.Peek.Is("ELSE"))
-				{
-					this._Pos++;
-					ifs.Else = this.ParseStatement();
-				}
 				return ifs;
 			}
-			if(t.Is("END") || t.Is("ELSE"))
+			if(t.Is("END"))
 				throw new DataException("Falsche Syntax in der Nähe von '" + t.Text + "'.");
 			List<Token> simple = new List<Token>();
 			int level = 0;
-			bool insert = t.Is("INSERT");
 			do
 			{
 				Token c = this.Peek;
@@ -129,7 +122,7 @@ namespace SqlServer
 				this._Pos++;
 				c = this.Peek;
 				if(c == null || c.Text == ";") break;
-				if(level == 0 && IsStatementWord(c) && !(c.Is("SELECT") && (insert || simple[simple.Count - 1].Is("UNION") || simple[simple.Count - 1].Is("ALL")))) break;
+				if(level == 0 && IsStatementWord(c) && !(c.Is("SELECT") && t.Is("INSERT"))) break;
 			}
 			while(true);
 			return simple;
@@ -151,9 +144,7 @@ namespace SqlServer
 			if(ifs != null)
 			{
 				SqliteCommand cmd = this.Command("SELECT CASE WHEN " + this.Translate(ifs.Condition) + " THEN 1 ELSE 0 END", ifs.Condition);
-				bool condition = Convert.ToInt64(cmd.ExecuteScalar()) != 0;
-				object branch = condition ? ifs.Then : ifs.Else;
-				return branch == null ? 0 : this.Execute(branch, wantReader, ref reader);
+				return Convert.ToInt64(cmd.ExecuteScalar()) != 0 ? this.Execute(ifs.Then, wantReader, ref reader) : 0;
 			}
 			List<Token> tokens = (List<Token>)statement;
 			if(tokens[0].Is("BACKUP")) return this.Backup(tokens);

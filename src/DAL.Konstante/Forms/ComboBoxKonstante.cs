@@ -10,7 +10,6 @@ namespace DAL.Konstante.Forms
 		public KonstantenItemView SelectedKonstante
 		{
 			get { return this.SelectedItem as KonstantenItemView; }
-			set { this.SelectedItem = value; }
 		}
 	}
 }
