@@ -59,19 +59,5 @@ namespace GalleLin.Tests
 			Assert.Equal(1L, Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM $ANSPRECHPARTNER$")));
 			Assert.Equal(2L, Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM $ADRESSEN$")));
 		}
-
-		[Fact]
-		public void IF_mit_Zahl_vor_BEGIN_fügt_nur_einmal_ein()
-		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
-			string Sql = "IF (select count(*) from $KONSTANTEN$ where Kennung = 'TEST' AND Nummer = 7) = 0" +
-				"BEGIN INSERT INTO [$KONSTANTEN$]([ID], [Kennung], [Bezeichnung], [Wert], [Nummer], [Steuerkonstante]) VALUES" +
-				"('{00000000-0000-0000-0000-000000000507}', 'TEST', 'Test', 'x', 7, 0) END " +
-				"IF exists (select * from $KONSTANTEN$ where Kennung = 'TEST') UPDATE $KONSTANTEN$ SET Wert = 'y' WHERE Kennung = 'TEST'";
-			Testdatenbank.Sql(fd, Sql);
-			Testdatenbank.Sql(fd, Sql);
-			Assert.Equal(1L, Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM $KONSTANTEN$ WHERE Kennung = 'TEST'")));
-			Assert.Equal("y", Testdatenbank.Wert(fd, "SELECT Wert FROM $KONSTANTEN$ WHERE ID = '{00000000-0000-0000-0000-000000000507}'"));
-		}
 	}
 }

@@ -48,7 +48,7 @@ namespace DAL.Konstante.Reports
 					y += Text.GetHeight(g);
 				}
 				y += 10;
-				float[] x = { r.Left, r.Left + 95, r.Left + 140, r.Left + 370 };
+				float[] x = { r.Left, r.Left + 105, r.Left + 165, r.Left + 415 };
 				string[] Kopf = { "Kennung", "Nummer", "Bezeichnung", "Wert" };
 				for(int i = 0; i < 4; i++) g.DrawString(Kopf[i], Fett, Brushes.Black, x[i], y);
 				y += Fett.GetHeight(g) + 6;
