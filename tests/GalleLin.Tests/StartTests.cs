@@ -74,6 +74,15 @@ namespace GalleLin.Tests
 		}
 
 		[Fact]
+		public void Das_Startfenster_schliesst_auch_sofort_nach_dem_Start()
+		{
+			Type t = typeof(Programm).Assembly.GetType("ApplicationBase.StartupFormThread");
+			object s = Activator.CreateInstance(t, new object[] { typeof(Programm).Assembly.GetName() });
+			t.GetMethod("CloseStartUpForm").Invoke(s, null);
+			Assert.True(((System.Threading.Thread)t.GetField("StartupThread").GetValue(s)).Join(10000));
+		}
+
+		[Fact]
 		public void Ein_Server_den_es_nicht_gibt_meldet_den_Fehler_und_fragt_erneut()
 		{
 			File.Delete(Config);

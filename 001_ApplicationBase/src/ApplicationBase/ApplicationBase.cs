@@ -293,7 +293,7 @@ namespace ApplicationBase
 				{
 					if(md.Version.Build < 26)
 					{
-                        SQLQuery = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where o.name = '$ADRESSEN$' and c.name = 'Art')) begin EXEC SP_RENAME '$ADRESSEN$.Art', 'Adressart' end ";
+                        SQLQuery = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ADRESSEN$' and c.name = 'Art')) begin EXEC SP_RENAME '$ADRESSEN$.Art', 'Adressart' end ";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 					}
@@ -303,7 +303,7 @@ namespace ApplicationBase
 				{
 					if(md.Version.Build < 26)
 					{
-                        SQLQuery = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where o.name = '$ADRESSEN$' and c.name = 'Gruppe')) begin EXEC SP_RENAME '$ADRESSEN$.Gruppe', 'Adressgruppe' end ";
+                        SQLQuery = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ADRESSEN$' and c.name = 'Gruppe')) begin EXEC SP_RENAME '$ADRESSEN$.Gruppe', 'Adressgruppe' end ";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 					}
@@ -313,7 +313,7 @@ namespace ApplicationBase
 				{
 					if(md.Version.Build < 26)
 					{
-                        SQLQuery = "if (exists (select 'Einkaufspreisteile' from syscolumns as c, sysobjects as o where o.name = '$EINKAUFSPREISE$' and c.name = 'Einkaufspreisteile')) begin EXEC SP_RENAME '$EINKAUFSPREISE$.Einkaufspreisteile', 'Lieferant_Einkaufspreis' end ";
+                        SQLQuery = "if (exists (select 'Einkaufspreisteile' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$EINKAUFSPREISE$' and c.name = 'Einkaufspreisteile')) begin EXEC SP_RENAME '$EINKAUFSPREISE$.Einkaufspreisteile', 'Lieferant_Einkaufspreis' end ";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 					}
@@ -323,7 +323,7 @@ namespace ApplicationBase
 				{
 					if(md.Version.Build < 26)
 					{
-                        SQLQuery = "if (exists (select 'Einstandspreisteile' from syscolumns as c, sysobjects as o where o.name = '$EINKAUFSPREISE$' and c.name = 'Einstandspreisteile')) begin EXEC SP_RENAME '$EINKAUFSPREISE$.Einstandspreisteile', 'Lieferant_Einstandspreis' end ";
+                        SQLQuery = "if (exists (select 'Einstandspreisteile' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$EINKAUFSPREISE$' and c.name = 'Einstandspreisteile')) begin EXEC SP_RENAME '$EINKAUFSPREISE$.Einstandspreisteile', 'Lieferant_Einstandspreis' end ";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 					}
@@ -333,7 +333,7 @@ namespace ApplicationBase
 				{
 					if(md.Version.Build < 26)
 					{
-                        SQLQuery = "if (exists (select 'Garantierpreis' from syscolumns as c, sysobjects as o where o.name = '$ARTIKEL$' and c.name = 'Garantierpreis')) begin EXEC SP_RENAME '$ARTIKEL$.Garantierpreis', 'Garantiepreis' end ";
+                        SQLQuery = "if (exists (select 'Garantierpreis' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ARTIKEL$' and c.name = 'Garantierpreis')) begin EXEC SP_RENAME '$ARTIKEL$.Garantierpreis', 'Garantiepreis' end ";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 					}
@@ -343,7 +343,7 @@ namespace ApplicationBase
 				{
 					if(md.Version.Build < 26)
 					{
-                        SQLQuery = "if (exists (select 'Kalkulatinszeit' from syscolumns as c, sysobjects as o where o.name = '$ARTIKELZUSATZDATEN$' and c.name = 'Kalkulatinszeit')) begin EXEC SP_RENAME '$ARTIKELZUSATZDATEN$.Kalkulatinszeit', 'Kalkulationszeit' end ";
+                        SQLQuery = "if (exists (select 'Kalkulatinszeit' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ARTIKELZUSATZDATEN$' and c.name = 'Kalkulatinszeit')) begin EXEC SP_RENAME '$ARTIKELZUSATZDATEN$.Kalkulatinszeit', 'Kalkulationszeit' end ";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 					}

@@ -27,7 +27,9 @@ namespace ApplicationBase
 		{
 			try
 			{
-				// Start-Fenster schliessen
+				// Start-Fenster schliessen, sobald es auf seinem Thread angelegt ist
+				while(!_StartupForm.IsHandleCreated && StartupThread.IsAlive)
+					Thread.Sleep(10);
 				_StartupForm.Invoke(new CloseHandler(_StartupForm.Close));
 			}
 			catch(Exception) 
