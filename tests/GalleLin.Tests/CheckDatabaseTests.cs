@@ -55,6 +55,12 @@ namespace GalleLin.Tests
 			Testdatenbank.Sql(fd, "INSERT INTO $AUFTRAGSPOSITIONEN$ (ID, Auftrag, Bestellmenge) VALUES (NEWID(), " + Auftrag + ", 5) " +
 				"INSERT INTO $AUFTRAGSPOSITIONEN$ (ID, Auftrag, Bestellmenge) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000c9', 5) " +
 				"UPDATE $KONSTANTEN$ SET Wert = 'C:\\SELSATRO' WHERE Kennung = 'PRJSCHALTER' AND Nummer = 1");
+			Testdatenbank.Sql(fd, "INSERT INTO $BELEGE_AB$ (ID, Belegdatum) VALUES ('00000000-0000-0000-0000-0000000000b1', '2024-01-01T00:00:00') " +
+				"INSERT INTO $BELEGE_AB_POSITIONEN$ (ID, BelegID) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000b1') " +
+				"INSERT INTO $BELEGE_AB_POSITIONEN$ (ID, BelegID) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000b9') " +
+				"INSERT INTO $MATERIAL$ (ID, KundenID) VALUES ('00000000-0000-0000-0000-0000000000f1', " + Gut + ") " +
+				"INSERT INTO $MATERIALPOSITIONEN$ (ID, Auftrag) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000f1') " +
+				"INSERT INTO $MATERIALPOSITIONEN$ (ID, Auftrag) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000f9')");
 			CheckDatabaseControl p = new CheckDatabaseControl(fd);
 
 			Bediener b = new Bediener("GALLELIN Datenpfad Lautet|OK", "Datenbank erfolgreich überprüft!|OK");
@@ -72,6 +78,8 @@ namespace GalleLin.Tests
 			Assert.Equal(2L, Anzahl(fd, "$ADRESSEN$"));
 			Assert.Equal(1L, Anzahl(fd, "$AUFTRAGSPOSITIONEN$ WHERE Auftrag = " + Auftrag + " AND Liefermenge = 5"));
 			Assert.Equal(1L, Anzahl(fd, "$AUFTRAGSPOSITIONEN$"));
+			Assert.Equal(new long[] { 1, 1, 1, 1 }, new long[] { Anzahl(fd, "$BELEGE_AB_POSITIONEN$"), Anzahl(fd, "$BELEGE_AB_POSITIONEN$ WHERE BelegID = '00000000-0000-0000-0000-0000000000b1'"),
+				Anzahl(fd, "$MATERIALPOSITIONEN$"), Anzahl(fd, "$MATERIALPOSITIONEN$ WHERE Auftrag = '00000000-0000-0000-0000-0000000000f1'") });
 		}
 
 		[Fact]

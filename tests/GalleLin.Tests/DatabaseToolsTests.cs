@@ -67,6 +67,17 @@ namespace GalleLin.Tests
 		}
 
 		[Fact]
+		public void Ein_fehlendes_Löschdatum_wird_gemeldet_und_nichts_gelöscht()
+		{
+			FirmenStammdaten fd = Testdatenbank.Firma();
+			Testdatenbank.Sql(fd, "UPDATE $KONSTANTEN$ SET Wert = '' WHERE Kennung = 'PROGSCHALTER' AND Nummer = 12");
+			Testdatenbank.Sql(fd, "INSERT INTO $ARCHIVANGEBOTE$ (ID, Angebotsdatum) VALUES (NEWID(), '1999-12-31T00:00:00')");
+			Bediener b = Klicken(new DatabaseTools(fd), "ArchivAngeboteLoeschen_Click", "Kein gültiges Löschdatum in PROGSCHALTER 12|OK");
+			Assert.Single(b.Protokoll);
+			Assert.Equal(1L, Anzahl(fd, "$ARCHIVANGEBOTE$"));
+		}
+
+		[Fact]
 		public void Eine_fehlende_Tabelle_wird_gemeldet_und_das_Programm_geht_weiter()
 		{
 			FirmenStammdaten fd = Testdatenbank.Firma();

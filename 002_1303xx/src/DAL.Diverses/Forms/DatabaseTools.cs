@@ -438,6 +438,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM Aktivitäten WHERE Termin < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeAktivitaetenTermindatum.Text = GetKonstantenWert("PROGSCHALTER", 10);
+			if(LabelAnzeigeAktivitaetenTermindatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 10", "Aktivitäten   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 10).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 10).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 10).Substring(3,2) + " 00:00:00.000";
@@ -479,6 +485,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM ARCHIVANGEBOTE WHERE Angebotsdatum < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeArchivAngeboteLoeschdatum.Text = GetKonstantenWert("PROGSCHALTER", 12);
+			if(LabelAnzeigeArchivAngeboteLoeschdatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 12", "ArchivAngebote   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 12).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 12).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 12).Substring(3,2) + " 00:00:00.000";
@@ -520,6 +532,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM ARCHIVAUFTRÄGE WHERE Auftragsdatum < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeArchivAuftraegeLoeschdatum.Text = GetKonstantenWert("PROGSCHALTER", 13);
+			if(LabelAnzeigeArchivAuftraegeLoeschdatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 13", "ArchivAuftraege   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 13).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 13).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 13).Substring(3,2) + " 00:00:00.000";
@@ -561,6 +579,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM AB WHERE Belegdatum < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeBelegeLoeschdatum.Text = GetKonstantenWert("PROGSCHALTER", 15);
+			if(LabelAnzeigeBelegeLoeschdatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 15", "Belege (AB, AN, BE, LI, RE)   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 15).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 15).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 15).Substring(3,2) + " 00:00:00.000";
@@ -670,6 +694,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM EINKAUFSKONDITIONEN WHERE GültigBis < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeEinkaufskonditionenGueltigBis.Text = GetKonstantenWert("PROGSCHALTER", 50);
+			if(LabelAnzeigeEinkaufskonditionenGueltigBis.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 50", "Einkaufskonditionen   G ü l t i g  b i s",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 50).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 50).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 50).Substring(3,2) + " 00:00:00.000";
@@ -711,6 +741,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM KUNDENINFO WHERE Rechnungsdatum < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeKundeninfoLoeschdatum.Text = GetKonstantenWert("PROGSCHALTER", 110);
+			if(LabelAnzeigeKundeninfoLoeschdatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 110", "Kundeninfo   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 110).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 110).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 110).Substring(3,2) + " 00:00:00.000";
@@ -752,6 +788,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM LAGERBEWEGUNGEN WHERE Datum < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeLagerbewegungenLoeschdatum.Text = GetKonstantenWert("PROGSCHALTER", 120);
+			if(LabelAnzeigeLagerbewegungenLoeschdatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 120", "Lagerbewegungen   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 120).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 120).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 120).Substring(3,2) + " 00:00:00.000";
@@ -793,6 +835,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM PROVISIONEN WHERE Rechnungsdatum < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeProvisionsabrechnungenLoeschdatum.Text = GetKonstantenWert("PROGSCHALTER", 160);
+			if(LabelAnzeigeProvisionsabrechnungenLoeschdatum.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 160", "Provisionsabrechnungen   L ö s c h d a t u m",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 160).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 160).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 160).Substring(3,2) + " 00:00:00.000";
@@ -834,6 +882,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM VERKAUFSKONDITIONEN WHERE GültigBis < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeVerkaufskonditionenGueltigBis.Text = GetKonstantenWert("PROGSCHALTER", 220);
+			if(LabelAnzeigeVerkaufskonditionenGueltigBis.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 220", "Verkaufskonditionen   G ü l t i g  b i s",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 220).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 220).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 220).Substring(3,2) + " 00:00:00.000";
@@ -875,6 +929,12 @@ namespace DAL.Diverses.Forms
 			 * Delete FROM VERTRETERPROVISIONEN WHERE GültigBis < '2015-01-01 00:00:00.000'
 			 */
 			LabelAnzeigeVertreterprovisionenGueltigBis.Text = GetKonstantenWert("PROGSCHALTER", 222);
+			if(LabelAnzeigeVertreterprovisionenGueltigBis.Text.Length < 10)
+			{
+				MessageBox.Show("Kein gültiges Löschdatum in PROGSCHALTER 222", "Vertreterprovisionen   G ü l t i g  b i s",
+					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
 			string datumWhere = GetKonstantenWert("PROGSCHALTER", 222).Substring(6,4) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 222).Substring(0,2) + "-";
 			datumWhere = datumWhere + GetKonstantenWert("PROGSCHALTER", 222).Substring(3,2) + " 00:00:00.000";

@@ -625,7 +625,7 @@ namespace DAL.Diverses.Forms
 							   "\n" +
 							   "WHERE bp.BelegID = b.ID " +
 							   "\n" +
-							   "AND bp.ID <> '00000000-0000-0000-0000-000000000000') " +
+							   "AND bp.ID = $BELEGE_AB_POSITIONEN$.ID) AND ID <> '00000000-0000-0000-0000-000000000000' " +
 							   "\n" +
 							   "END";
 
@@ -644,7 +644,7 @@ namespace DAL.Diverses.Forms
 							   "\n" +
 							   "WHERE bp.BelegID = b.ID " +
 							   "\n" +
-							   "AND bp.ID <> '00000000-0000-0000-0000-000000000000') " +
+							   "AND bp.ID = $BELEGE_AN_POSITIONEN$.ID) AND ID <> '00000000-0000-0000-0000-000000000000' " +
 							   "\n" +
 							   "END";
 
@@ -663,7 +663,7 @@ namespace DAL.Diverses.Forms
 							   "\n" +
 							   "WHERE bp.BelegID = b.ID " +
 							   "\n" +
-							   "AND bp.ID <> '00000000-0000-0000-0000-000000000000') " +
+							   "AND bp.ID = $BELEGE_BE_POSITIONEN$.ID) AND ID <> '00000000-0000-0000-0000-000000000000' " +
 							   "\n" +
 							   "END";
 
@@ -682,7 +682,7 @@ namespace DAL.Diverses.Forms
 							   "\n" +
 							   "WHERE bp.BelegID = b.ID " +
 							   "\n" +
-							   "AND bp.ID <> '00000000-0000-0000-0000-000000000000') " +
+							   "AND bp.ID = $BELEGE_LI_POSITIONEN$.ID) AND ID <> '00000000-0000-0000-0000-000000000000' " +
 							   "\n" +
 							   "END";
 
@@ -701,7 +701,7 @@ namespace DAL.Diverses.Forms
 							   "\n" +
 							   "WHERE bp.BelegID = b.ID " +
 							   "\n" +
-							   "AND bp.ID <> '00000000-0000-0000-0000-000000000000') " +
+							   "AND bp.ID = $BELEGE_RE_POSITIONEN$.ID) AND ID <> '00000000-0000-0000-0000-000000000000' " +
 							   "\n" +
 							   "END";
 
@@ -811,7 +811,7 @@ namespace DAL.Diverses.Forms
 			{
 				if (md.Version.Build < 26)
 				{
-					sqlBefehl = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where o.name = '$ADRESSEN$'" +
+					sqlBefehl = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ADRESSEN$'" +
 							  " and c.name = 'Art'))" +
 							  " begin EXEC SP_RENAME '$ADRESSEN$.Art', 'Adressart' end ";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
@@ -824,7 +824,7 @@ namespace DAL.Diverses.Forms
 			{
 				if (md.Version.Build < 26)
 				{
-					sqlBefehl = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where o.name = '$ADRESSEN$'" +
+					sqlBefehl = "if (exists (select 'Gruppe' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ADRESSEN$'" +
 							  " and c.name = 'Gruppe'))" +
 							  " begin EXEC SP_RENAME '$ADRESSEN$.Gruppe', 'Adressgruppe' end ";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
@@ -837,8 +837,8 @@ namespace DAL.Diverses.Forms
 			{
 				if (md.Version.Build < 26)
 				{
-					sqlBefehl = "if (exists (select 'Einkaufspreisteile' from syscolumns as c, sysobjects as o where o.name = '$EINKAUFSPREISE$'" +
-							  " and c.name = '                     Einkaufspreisteile'))" +
+					sqlBefehl = "if (exists (select 'Einkaufspreisteile' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$EINKAUFSPREISE$'" +
+							  " and c.name = 'Einkaufspreisteile'))" +
 							  " begin EXEC SP_RENAME '$EINKAUFSPREISE$.Einkaufspreisteile', 'Lieferant_Einkaufspreis' end ";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
 					_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(sqlBefehl);
@@ -850,7 +850,7 @@ namespace DAL.Diverses.Forms
 			{
 				if (md.Version.Build < 26)
 				{
-					sqlBefehl = "if (exists (select 'Einstandspreisteile' from syscolumns as c, sysobjects as o where o.name = '$EINKAUFSPREISE$'" +
+					sqlBefehl = "if (exists (select 'Einstandspreisteile' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$EINKAUFSPREISE$'" +
 							  " and c.name = 'Einstandspreisteile'))" +
 							  " begin EXEC SP_RENAME '$EINKAUFSPREISE$.Einstandspreisteile', 'Lieferant_Einstandspreis' end ";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
@@ -863,7 +863,7 @@ namespace DAL.Diverses.Forms
 			{
 				if (md.Version.Build < 26)
 				{
-					sqlBefehl = "if (exists (select 'Garantierpreis' from syscolumns as c, sysobjects as o where o.name = '$ARTIKEL$'" +
+					sqlBefehl = "if (exists (select 'Garantierpreis' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ARTIKEL$'" +
 							  " and c.name = 'Garantierpreis'))" +
 							  " begin EXEC SP_RENAME '$ARTIKEL$.Garantierpreis', 'Garantiepreis' end ";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
@@ -876,7 +876,7 @@ namespace DAL.Diverses.Forms
 			{
 				if (md.Version.Build < 26)
 				{
-					sqlBefehl = "if (exists (select 'Kalkulatinszeit' from syscolumns as c, sysobjects as o where o.name = '$ARTIKELZUSATZDATEN$'" +
+					sqlBefehl = "if (exists (select 'Kalkulatinszeit' from syscolumns as c, sysobjects as o where c.id = o.id and o.name = '$ARTIKELZUSATZDATEN$'" +
 							  " and c.name = 'Kalkulatinszeit'))" +
 							  " begin EXEC SP_RENAME '$ARTIKELZUSATZDATEN$.Kalkulatinszeit', 'Kalkulationszeit' end ";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
@@ -1029,8 +1029,8 @@ namespace DAL.Diverses.Forms
 				}
 			}
 
-			string gallelinDatenpath = "C:\\\\GalleLin Daten";
-			string pfadname = "C:\\\\ML-GalleLin Daten";
+			string gallelinDatenpath = "C:\\GalleLin Daten";
+			string pfadname = "C:\\ML-GalleLin Daten";
 
 			//ver 1.7.27.0
 			if (md.Version.Major > 1 && md.Version.Minor < 3)
@@ -1358,7 +1358,7 @@ namespace DAL.Diverses.Forms
                         insertBDS.ZusatzID = "";
                         insertBDS.Lagerplatz = artItem.Lagerplatz;
                         insertBDS.LieferantID = posItem.Lieferant.ID;
-                        insertBDS.Auftragsnummer = ((DAL.Auftrag.KopfzeileItem)auftrag).Auftragsart.Nummer;
+                        insertBDS.Auftragsnummer = auftragIV.Verwaltungsnummer;
                         insertBDS.Warengruppe = artItem.Warengruppe.ID;
                         insertBDS.ArtikelBezeichnung = artItem.Bezeichnung;
                         insertBDS.Teilenummer = artItem.Teilenummer;
@@ -1473,7 +1473,7 @@ namespace DAL.Diverses.Forms
 							   "\n" +
 							   "WHERE mp.Auftrag = mat.ID " +
 							   "\n" +
-							   "AND mp.ID <> '00000000-0000-0000-0000-000000000000') " +
+							   "AND mp.ID = $MATERIALPOSITIONEN$.ID) AND ID <> '00000000-0000-0000-0000-000000000000' " +
 							   "\n" +
 							   "END";
 			sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
@@ -1645,8 +1645,10 @@ namespace DAL.Diverses.Forms
 		public void SqlScriptsAusfuehren()
 		{
 			//Skript aus Datei lesen
-			string sqlBefehl = new System.IO.StreamReader(
-				System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("DAL.Diverses.SqlScripts.LeereAdressenLoeschen.sql"), System.Text.Encoding.Default).ReadToEnd();
+			string sqlBefehl;
+			using (System.IO.StreamReader reader = new System.IO.StreamReader(
+				System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("DAL.Diverses.SqlScripts.LeereAdressenLoeschen.sql"), System.Text.Encoding.Default))
+				sqlBefehl = reader.ReadToEnd();
 
 			MessageBox.Show("CommanText", "Datenbankprüfung", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
