@@ -47,6 +47,22 @@ namespace GalleLin.Tests
 		}
 
 		[Fact]
+		public void Leere_und_zehnstellige_Nummern_und_eine_Firma_ohne_Konstanten_bringen_D040_nicht_zum_Absturz()
+		{
+			FirmenStammdaten fd = Testdatenbank.Firma();
+			KonstantenListeControl c = D040(fd, "PROGSCHALTER", "PROGSCHALTER", "", "9999999999");
+			c.Search(null, EventArgs.Empty);
+			Assert.Equal(10, Feld<KonstanteListView>(c, "ListViewConstants").Items.Count);
+
+			fd = Testdatenbank.Firma();
+			Testdatenbank.Sql(fd, "DELETE FROM $KONSTANTEN$");
+			c = D040(fd, "", "", "0", "");
+			c.InitViewLists();
+			c.Search(null, EventArgs.Empty);
+			Assert.Empty(Feld<KonstanteListView>(c, "ListViewConstants").Items);
+		}
+
+		[Fact]
 		public void Drucken_schreibt_die_gefilterte_Liste_mit_dem_Filter_als_Beschreibung()
 		{
 			string Ordner = "/tmp/gallelin-pdf";

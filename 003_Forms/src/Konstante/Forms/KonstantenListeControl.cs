@@ -75,8 +75,11 @@ namespace DAL.Konstante.Forms
 					}
 				}
 			}
-			this.ComboBoxKennungVon.Text = this.ComboBoxKennungVon.Items[0].ToString();
-			this.ComboBoxKennungBis.Text = this.ComboBoxKennungBis.Items[this.ComboBoxKennungBis.Items.Count-1].ToString();
+			if (this.ComboBoxKennungVon.Items.Count > 0)
+			{
+				this.ComboBoxKennungVon.Text = this.ComboBoxKennungVon.Items[0].ToString();
+				this.ComboBoxKennungBis.Text = this.ComboBoxKennungBis.Items[this.ComboBoxKennungBis.Items.Count-1].ToString();
+			}
 			this.TextBoxNummerVon.Text = "0";
 			this.TextBoxNummerBis.Text = "9999";
 
@@ -276,7 +279,7 @@ namespace DAL.Konstante.Forms
 				if ((String.Compare(kiw.Kennung.ToUpper(), this.ComboBoxKennungVon.Text.ToUpper()) >= 0) &&
 					(String.Compare(kiw.Kennung.ToUpper(), this.ComboBoxKennungBis.Text.ToUpper()) <= 0))
 				{
-					if ((kiw.Nummer >= Convert.ToInt32(this.TextBoxNummerVon.Text)) && (kiw.Nummer <= Convert.ToInt32(this.TextBoxNummerBis.Text)))
+					if ((kiw.Nummer >= this.TextBoxNummerVon.Value) && (this.TextBoxNummerBis.Text == "" || kiw.Nummer <= this.TextBoxNummerBis.Value))
 					{
 						this._KonstanteViewList.Add(kiw);
 					}
@@ -309,7 +312,7 @@ namespace DAL.Konstante.Forms
 			{
 				if (this.TextBoxNummerBis.Text != "")
 				{
-					if (Convert.ToInt32(this.TextBoxNummerBis.Text) < Convert.ToInt32(this.TextBoxNummerVon.Text))
+					if (this.TextBoxNummerBis.Value < this.TextBoxNummerVon.Value)
 					{
 						System.Windows.Forms.MessageBox.Show("'Bis-Nummer' darf nicht kleiner sein als 'Von-Nummer'");
 						e.Cancel = true;
@@ -329,7 +332,7 @@ namespace DAL.Konstante.Forms
 			{
 				if (this.TextBoxNummerVon.Text != "")
 				{
-					if (Convert.ToInt32(this.TextBoxNummerVon.Text) > Convert.ToInt32(this.TextBoxNummerBis.Text))
+					if (this.TextBoxNummerBis.Text != "" && this.TextBoxNummerVon.Value > this.TextBoxNummerBis.Value)
 					{
 						System.Windows.Forms.MessageBox.Show("'Von-Nummer' darf nicht grösser sein als 'Bis-Nummer'");
 						e.Cancel = true;
