@@ -49,13 +49,13 @@ namespace DBAL.SQL.Client
 
 		public int ExecuteNonQuery()
 		{
-			try { return this.CreateCommand().ExecuteNonQuery(); }
+			try { using(IDbCommand cmd = this.CreateCommand()) return cmd.ExecuteNonQuery(); }
 			catch(Exception ex) { ServerErrorProcessingBase.OnServerError(ex); throw; }
 		}
 
 		public object ExecuteScalar()
 		{
-			try { return this.CreateCommand().ExecuteScalar(); }
+			try { using(IDbCommand cmd = this.CreateCommand()) return cmd.ExecuteScalar(); }
 			catch(Exception ex) { ServerErrorProcessingBase.OnServerError(ex); throw; }
 		}
 	}

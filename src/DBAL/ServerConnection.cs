@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 
 namespace DBAL
 {
@@ -37,14 +38,19 @@ namespace DBAL
 		public void Open()
 		{
 			this.Close();
-			IDbConnection con = new SqlServer.SqlConnection("Data Source=" + this._Info.Server + ";Initial Catalog=" + DatabaseName +
-				";User ID=" + this._Info.LoginInfo.LoginName + ";Password=" + this._Info.LoginInfo.Password);
+			DbConnectionStringBuilder Verbindung = new DbConnectionStringBuilder();
+			Verbindung["Data Source"] = this._Info.Server;
+			Verbindung["Initial Catalog"] = DatabaseName;
+			Verbindung["User ID"] = this._Info.LoginInfo.LoginName;
+			Verbindung["Password"] = this._Info.LoginInfo.Password;
+			IDbConnection con = new SqlServer.SqlConnection(Verbindung.ConnectionString);
 			try
 			{
 				con.Open();
 			}
 			catch(Exception ex)
 			{
+				con.Dispose();
 				ServerErrorProcessingBase.OnServerError(ex);
 				throw;
 			}

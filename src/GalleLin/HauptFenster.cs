@@ -23,6 +23,7 @@ namespace GalleLin
 		private Database _Database;
 		private BenutzerItemView _Benutzer;
 		private ControlBaseFirmenDaten _Programm = null;
+		private ControlBaseFirmenDaten[] _Programme = new ControlBaseFirmenDaten[0];
 
 		public HauptFenster(Database Database, MasterDaten md, BenutzerItemView Benutzer)
 		{
@@ -94,11 +95,14 @@ namespace GalleLin
 			FirmenStammdaten fd = new FirmenStammdaten(this._Database, Firma);
 			this.Text = "GalleLin - " + Firma.Firmenname + " - Benutzer: " + this._Benutzer.Benutzername;
 			this.ProgrammZeigen(null);
+			foreach(ControlBaseFirmenDaten Alt in this._Programme)
+				Alt.Dispose();
 			this.MenuItemProgramme.MenuItems.Clear();
 			ControlBaseFirmenDaten[] Programme = new ControlBaseFirmenDaten[] {
 				new DAL.Konstante.Forms.KonstantenListeControl(fd),
 				new DAL.Diverses.Forms.CheckDatabaseControl(fd),
 				new DAL.Diverses.Forms.DatabaseTools(fd)};
+			this._Programme = Programme;
 			foreach(ControlBaseFirmenDaten Programm in Programme)
 			{
 				ControlBaseFirmenDaten p = Programm;

@@ -26,11 +26,12 @@ namespace Teslab.DoubleTextBox
 		{
 			string Komma = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 			char c = e.KeyChar;
-			if(char.IsControl(c) || char.IsDigit(c)) { base.OnKeyPress(e); return; }
+			if(char.IsControl(c)) { base.OnKeyPress(e); return; }
 			string Neu = this.Text.Remove(this.SelectionStart, this.SelectionLength).Insert(this.SelectionStart, c.ToString());
+			bool Ziffer = char.IsDigit(c) && (Neu.IndexOf(Komma) < 0 || Neu.Length - Neu.IndexOf(Komma) - Komma.Length <= this.Decimal);
 			bool Minus = c == '-' && this.AllowNegativeNumbers && Neu.IndexOf('-') == 0 && Neu.LastIndexOf('-') == 0;
 			bool Trenner = c.ToString() == Komma && this.Decimal > 0 && Neu.IndexOf(Komma) == Neu.LastIndexOf(Komma);
-			e.Handled = !(Minus || Trenner);
+			e.Handled = !(Ziffer || Minus || Trenner);
 			base.OnKeyPress(e);
 		}
 	}

@@ -4,6 +4,7 @@
 // by TSql (TSql.cs). DBAL reaches it through the ADO.NET interfaces, as it would reach SqlClient.
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using Mono.Data.Sqlite;
 
@@ -28,15 +29,11 @@ namespace SqlServer
 			get { return "Data Source=" + this._Server + ";Initial Catalog=" + this._Database; }
 			set
 			{
-				foreach(string part in value.Split(';'))
-				{
-					int i = part.IndexOf('=');
-					if(i < 0) continue;
-					string key = part.Substring(0, i).Trim().ToLowerInvariant();
-					string val = part.Substring(i + 1).Trim();
-					if(key == "data source" || key == "server") this._Server = val;
-					if(key == "initial catalog" || key == "database") this._Database = val;
-				}
+				DbConnectionStringBuilder parts = new DbConnectionStringBuilder();
+				parts.ConnectionString = value;
+				object val;
+				if(parts.TryGetValue("data source", out val) || parts.TryGetValue("server", out val)) this._Server = Convert.ToString(val);
+				if(parts.TryGetValue("initial catalog", out val) || parts.TryGetValue("database", out val)) this._Database = Convert.ToString(val);
 			}
 		}
 
@@ -53,7 +50,11 @@ namespace SqlServer
 				throw new DataException("Die Datenbank '" + this._Database + "' ist auf dem Server '" + this._Server + "' nicht vorhanden.");
 			if(!_NewIdRegistered) SqliteFunction.RegisterFunction(typeof(NewId));
 			_NewIdRegistered = true;
-			this._Sqlite = new SqliteConnection("Data Source=" + file + ";Version=3;BinaryGUID=False");
+			DbConnectionStringBuilder sqlite = new DbConnectionStringBuilder();
+			sqlite["Data Source"] = file;
+			sqlite["Version"] = 3;
+			sqlite["BinaryGUID"] = false;
+			this._Sqlite = new SqliteConnection(sqlite.ConnectionString);
 			this._Sqlite.Open();
 		}
 

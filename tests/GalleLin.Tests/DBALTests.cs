@@ -45,6 +45,16 @@ namespace GalleLin.Tests
 		}
 
 		[Fact]
+		public void Ein_Servername_mit_Semikolon_wird_geöffnet()
+		{
+			string Server = Testdatenbank.NeuerServer(13, 2, 30);
+			System.IO.Directory.Move(Server, Server + ";2");
+			ServerConnection con = Testdatenbank.Verbinden(Server + ";2");
+			Assert.Equal(2, new DAL.Masterdaten.MasterDaten(con.CurrentDatabase).Version.Minor);
+			con.Close();
+		}
+
+		[Fact]
 		public void Ein_Block_mit_zwei_DELETE_löscht_die_richtigen_Zeilen()
 		{
 			FirmenStammdaten fd = Testdatenbank.Firma();

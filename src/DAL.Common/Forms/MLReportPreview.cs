@@ -16,6 +16,7 @@ namespace DAL.Common.Forms
 			dlg.Size = new System.Drawing.Size(900, 750);
 			dlg.StartPosition = FormStartPosition.CenterScreen;
 			dlg.ShowDialog();
+			dlg.Dispose();
 		}
 	}
 }
