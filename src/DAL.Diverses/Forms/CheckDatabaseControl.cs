@@ -417,40 +417,40 @@ namespace DAL.Diverses.Forms
 			string cmdText = "";
 			//Rechnungsjournal lesen
 			cmdText = "SELECT * FROM $OFFENEPOSTEN$";
-			DAL.Common.DBAL.DataAdapterBase adapter = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
-			adapter.SelectCommand.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(cmdText);
+			DAL.Common.DBAL.DataAdapterBase adapterRJ = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
+			adapterRJ.SelectCommand.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(cmdText);
 			//UpdateStatement
 			cmdText = "UPDATE $OFFENEPOSTEN$ SET Beleg_Datum=@Beleg_Datum, Fällig=@Fällig WHERE ID=@ID";
 			cmdText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(cmdText);
-			adapter.UpdateCommand.CommandText = cmdText;
+			adapterRJ.UpdateCommand.CommandText = cmdText;
 			//Datatable generieren
-			System.Data.DataTable tableRechnungsjournal1 = new System.Data.DataTable();
-			tableRechnungsjournal1 = adapter.Fill(tableRechnungsjournal1);
-			tableRechnungsjournal1.DefaultView.Sort = "Beleg_Nummer";
+			System.Data.DataTable tableRechnungsjournal = new System.Data.DataTable();
+			tableRechnungsjournal = adapterRJ.Fill(tableRechnungsjournal);
+			tableRechnungsjournal.DefaultView.Sort = "Beleg_Nummer";
 
 			//Kundeninfo lesen
-			DAL.Common.DBAL.DataAdapterBase adapter1 = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
-			adapter1.SelectCommand.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames("SELECT * FROM $KUNDENINFO$");
+			DAL.Common.DBAL.DataAdapterBase adapterKI = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
+			adapterKI.SelectCommand.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames("SELECT * FROM $KUNDENINFO$");
 			//UpdateStatement
 			cmdText = "UPDATE $KUNDENINFO$ SET Rechnungsdatum=@Beleg_Datum WHERE Rechnungsnummer=@RENR AND KundenID=@KUNDENID";
 			cmdText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(cmdText);
-			adapter1.UpdateCommand.CommandText = cmdText;
+			adapterKI.UpdateCommand.CommandText = cmdText;
 			//Datatable generieren
-			System.Data.DataTable tableKundeninfo1 = new System.Data.DataTable();
-			tableKundeninfo1 = adapter1.Fill(tableKundeninfo1);
-			tableKundeninfo1.DefaultView.Sort = "Rechnungsnummer";
+			System.Data.DataTable tableKundeninfo = new System.Data.DataTable();
+			tableKundeninfo = adapterKI.Fill(tableKundeninfo);
+			tableKundeninfo.DefaultView.Sort = "Rechnungsnummer";
 
 			//Kundenkonten lesen
-			DAL.Common.DBAL.DataAdapterBase adapter2 = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
-			adapter2.SelectCommand.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames("SELECT * FROM $KUNDENKONTEN$");
+			DAL.Common.DBAL.DataAdapterBase adapterKK = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
+			adapterKK.SelectCommand.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames("SELECT * FROM $KUNDENKONTEN$");
 			//UpdateStatement
 			cmdText = "UPDATE $KUNDENKONTEN$ SET Beleg_Datum=@Beleg_Datum WHERE ID=@ID";
 			cmdText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(cmdText);
-			adapter2.UpdateCommand.CommandText = cmdText;
+			adapterKK.UpdateCommand.CommandText = cmdText;
 			//Datatable generieren
-			System.Data.DataTable tableKundenkonten1 = new System.Data.DataTable();
-			tableKundenkonten1 = adapter2.Fill(tableKundenkonten1);
-			tableKundenkonten1.DefaultView.Sort = "Beleg_Nummer";
+			System.Data.DataTable tableKundenkonten = new System.Data.DataTable();
+			tableKundenkonten = adapterKK.Fill(tableKundenkonten);
+			tableKundenkonten.DefaultView.Sort = "Beleg_Nummer";
 
 			bool aenderung = false;
 
@@ -463,10 +463,10 @@ namespace DAL.Diverses.Forms
 				{
 					aenderung = false;
 					//Rechungsjournal---------------------------------------------------
-					int index = tableRechnungsjournal1.DefaultView.Find(aufIV.Rechnungsnummer);
+					int index = tableRechnungsjournal.DefaultView.Find(aufIV.Rechnungsnummer);
 					if (index >= 0)
 					{
-						System.Data.DataRow tableRow = tableRechnungsjournal1.DefaultView[index].Row;
+						System.Data.DataRow tableRow = tableRechnungsjournal.DefaultView[index].Row;
 
 						DateTime tableRJRechnungsdatum = Convert.ToDateTime(tableRow["Beleg_Datum"]);
 						DateTime tableRJFaelligkeit = Convert.ToDateTime(tableRow["Fällig"]);
@@ -490,46 +490,46 @@ namespace DAL.Diverses.Forms
 						}
 						if (aenderung)
 						{
-							adapter.UpdateCommand.Parameters.Clear();
-							adapter.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableRJRechnungsdatum));
-							adapter.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Fällig", tableRJFaelligkeit));
-							adapter.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@ID", Convert.ToString(tableRow["ID"])));
-							adapter.UpdateCommand.ExecuteNonQuery();
+							adapterRJ.UpdateCommand.Parameters.Clear();
+							adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableRJRechnungsdatum));
+							adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Fällig", tableRJFaelligkeit));
+							adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@ID", Convert.ToString(tableRow["ID"])));
+							adapterRJ.UpdateCommand.ExecuteNonQuery();
 						}
 					}
 					//Ende Rechnungsjournal-----------------------------------------------
 
 					aenderung = false;
 					//Kundeninfo---------------------------------------------------
-					index = tableKundeninfo1.DefaultView.Find(aufIV.Rechnungsnummer);
+					index = tableKundeninfo.DefaultView.Find(aufIV.Rechnungsnummer);
 					if (index >= 0)
 					{
-						System.Data.DataRow tableRow = tableKundeninfo1.DefaultView[index].Row;
+						System.Data.DataRow tableRow = tableKundeninfo.DefaultView[index].Row;
 
-						DateTime tableRIRechnungsdatum = Convert.ToDateTime(tableRow["Rechnungsdatum"]);
+						DateTime tableKIRechnungsdatum = Convert.ToDateTime(tableRow["Rechnungsdatum"]);
 
-						if (tableRIRechnungsdatum.CompareTo(aufIV.Rechnungsdatum) != 0)
+						if (tableKIRechnungsdatum.CompareTo(aufIV.Rechnungsdatum) != 0)
 						{
-							tableRIRechnungsdatum = aufIV.Rechnungsdatum;
+							tableKIRechnungsdatum = aufIV.Rechnungsdatum;
 							aenderung = true;
 						}
 						if (aenderung)
 						{
-							adapter1.UpdateCommand.Parameters.Clear();
-							adapter1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableRIRechnungsdatum));
-							adapter1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@RENR", Convert.ToInt32(tableRow["Rechnungsnummer"])));
-							adapter1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@KUNDENID", Convert.ToString(tableRow["KundenID"])));
-							adapter1.UpdateCommand.ExecuteNonQuery();
+							adapterKI.UpdateCommand.Parameters.Clear();
+							adapterKI.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableKIRechnungsdatum));
+							adapterKI.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@RENR", Convert.ToInt32(tableRow["Rechnungsnummer"])));
+							adapterKI.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@KUNDENID", Convert.ToString(tableRow["KundenID"])));
+							adapterKI.UpdateCommand.ExecuteNonQuery();
 						}
 					}
 					//Ende Kundeninfo-----------------------------------------------
 
 					aenderung = false;
 					//Kundenkonten---------------------------------------------------
-					index = tableKundenkonten1.DefaultView.Find(aufIV.Rechnungsnummer);
+					index = tableKundenkonten.DefaultView.Find(aufIV.Rechnungsnummer);
 					if (index >= 0)
 					{
-						System.Data.DataRow tableRow = tableKundenkonten1.DefaultView[index].Row;
+						System.Data.DataRow tableRow = tableKundenkonten.DefaultView[index].Row;
 
 						DateTime tableKKRechnungsdatum = Convert.ToDateTime(tableRow["Beleg_Datum"]);
 
@@ -540,10 +540,10 @@ namespace DAL.Diverses.Forms
 						}
 						if (aenderung)
 						{
-							adapter2.UpdateCommand.Parameters.Clear();
-							adapter2.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableKKRechnungsdatum));
-							adapter2.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@ID", Convert.ToString(tableRow["ID"])));
-							adapter2.UpdateCommand.ExecuteNonQuery();
+							adapterKK.UpdateCommand.Parameters.Clear();
+							adapterKK.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Beleg_Datum", tableKKRechnungsdatum));
+							adapterKK.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@ID", Convert.ToString(tableRow["ID"])));
+							adapterKK.UpdateCommand.ExecuteNonQuery();
 						}
 					}
 					//Ende Kundenkonten-----------------------------------------------
@@ -607,8 +607,8 @@ namespace DAL.Diverses.Forms
 
 					if (auftragItem.Auftragswert != auftragswert)
 					{
-						auftragItem.Auftragswert = auftrag.NettoAuftragswert(DAL.Auftrag.Berechnungsgrundlage.Artikelpreis);
-						((DAL.Common.DALItem)auftrag).Update();
+						auftragItem.Auftragswert = auftragswert;
+						auftrag.Update();
 					}
 				}
 			}
@@ -1051,16 +1051,14 @@ namespace DAL.Diverses.Forms
 					sqlBefehl = "SELECT Wert FROM $KONSTANTEN$ WHERE Kennung = 'PFADNAME' AND Nummer = 99";
 					sqlBefehl = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlBefehl);
 
-					string reader = (string)_FirmenDaten.Database.ServerConnection.ExecuteScalar(sqlBefehl);
-
-					pfadname = reader;
+					pfadname = (string)_FirmenDaten.Database.ServerConnection.ExecuteScalar(sqlBefehl);
 					if (pfadname == "")
 					{
-						string replacedTabellennamen = "UPDATE $KONSTANTEN$ SET Wert='#GalleLinDatenPath#' WHERE Kennung = 'PFADNAME' AND NUMMER =99";
-						replacedTabellennamen = replacedTabellennamen.Replace("#GalleLinDatenPath#", gallelinDatenpath);
-						replacedTabellennamen = _FirmenDaten.Tabellennamen.ReplaceTablenames(replacedTabellennamen);
+						string sqlUpdate = "UPDATE $KONSTANTEN$ SET Wert='#GalleLinDatenPath#' WHERE Kennung = 'PFADNAME' AND NUMMER =99";
+						sqlUpdate = sqlUpdate.Replace("#GalleLinDatenPath#", gallelinDatenpath);
+						sqlUpdate = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlUpdate);
 
-						_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(replacedTabellennamen);
+						_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(sqlUpdate);
 
 					}
 				}
@@ -1161,7 +1159,6 @@ namespace DAL.Diverses.Forms
 		{
 			string Wert = "";
 			string SQLBefehl = "SELECT Wert FROM $KONSTANTEN$ WHERE Kennung=@Kennung AND Nummer=@Nummer";
-			string kennungWert = Kennung.ToString();
 			try
 			{
 
@@ -1169,7 +1166,7 @@ namespace DAL.Diverses.Forms
 				command.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(SQLBefehl);
 				command.Connection = this._FirmenDaten.Database.ServerConnection;
 				command.CommandTimeout = 300;
-				command.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Kennung", kennungWert));
+				command.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Kennung", Kennung));
 				command.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Nummer", KonstantenNummer));
 
 				System.Data.IDataReader reader = command.ExecuteReader();
@@ -1193,29 +1190,29 @@ namespace DAL.Diverses.Forms
 
 		  foreach (DAL.Rechnungsjournal.OffenePostenItemView op in offenevl)
 		  {
-			string sqlupdate1 = "UPDATE $RECHNUNGSJOURNAL$ SET Zahlung=@Zahlung, BezahltAm=@BezahltAm WHERE Rechnungsnummer=@Rechnungsnummer";
+			string sqlupdateRJ = "UPDATE $RECHNUNGSJOURNAL$ SET Zahlung=@Zahlung, BezahltAm=@BezahltAm WHERE Rechnungsnummer=@Rechnungsnummer";
 
-			sqlupdate1 = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlupdate1);
-			Common.DBAL.DataAdapterBase adapterR1 = new Common.DBAL.DataAdapterBase(_FirmenDaten.Database.ServerConnection);
-			adapterR1.UpdateCommand.CommandText = sqlupdate1;
+			sqlupdateRJ = _FirmenDaten.Tabellennamen.ReplaceTablenames(sqlupdateRJ);
+			Common.DBAL.DataAdapterBase adapterRJ = new Common.DBAL.DataAdapterBase(_FirmenDaten.Database.ServerConnection);
+			adapterRJ.UpdateCommand.CommandText = sqlupdateRJ;
 
-			adapterR1.UpdateCommand.Parameters.Clear();
-			adapterR1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Zahlung", op.Zahlung));
-			adapterR1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@BezahltAm", op.Bezahlt));
-			adapterR1.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Rechnungsnummer", op.Beleg_Nummer));
-			adapterR1.UpdateCommand.ExecuteNonQuery();
+			adapterRJ.UpdateCommand.Parameters.Clear();
+			adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Zahlung", op.Zahlung));
+			adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@BezahltAm", op.Bezahlt));
+			adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Rechnungsnummer", op.Beleg_Nummer));
+			adapterRJ.UpdateCommand.ExecuteNonQuery();
 		  }
 		}
 
 		//********************************************************************
 		public void KorrekturBelegArt_Kundeninfo(System.Collections.ArrayList Aufträge)
 		{
-			DAL.Common.DBAL.DataAdapterBase adapterRJ = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
+			DAL.Common.DBAL.DataAdapterBase adapterKI = new DAL.Common.DBAL.DataAdapterBase(this._FirmenDaten.Database.ServerConnection);
 			DAL.Auftrag.AuftragKopfzeile auftrag = new DAL.Auftrag.AuftragKopfzeile(this._FirmenDaten, false);
 
-			string sqlupdateRJ = "UPDATE $KUNDENINFO$ SET Auftragsart=@Auftragsart WHERE Rechnungsnummer=@RENR";
-			sqlupdateRJ = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sqlupdateRJ);
-			adapterRJ.UpdateCommand.CommandText = sqlupdateRJ;
+			string sqlupdateKI = "UPDATE $KUNDENINFO$ SET Auftragsart=@Auftragsart WHERE Rechnungsnummer=@RENR";
+			sqlupdateKI = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sqlupdateKI);
+			adapterKI.UpdateCommand.CommandText = sqlupdateKI;
 
 			foreach (DAL.Auftrag.KopfzeileItemView auftragIV in Aufträge)
 			{
@@ -1224,10 +1221,10 @@ namespace DAL.Diverses.Forms
 
 				if (auftragItem != null)
 				{
-					adapterRJ.UpdateCommand.Parameters.Clear();
-					adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Auftragsart", Convert.ToString(auftragItem.Auftragsart.ID)));
-					adapterRJ.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@RENR", auftragItem.Rechnungsnummer));
-					adapterRJ.UpdateCommand.ExecuteNonQuery();
+					adapterKI.UpdateCommand.Parameters.Clear();
+					adapterKI.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Auftragsart", Convert.ToString(auftragItem.Auftragsart.ID)));
+					adapterKI.UpdateCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@RENR", auftragItem.Rechnungsnummer));
+					adapterKI.UpdateCommand.ExecuteNonQuery();
 				}
 			}
 		}
@@ -1333,7 +1330,7 @@ namespace DAL.Diverses.Forms
 				auftrag.Refresh(auftragIV, _FirmenDaten.Konstanten);
                 bool vorhanden = false;
 
-				foreach (DAL.Auftrag.PositionszeileItem posItem in ((DAL.Auftrag.Kopfzeile)auftrag).PositionszeileList)
+				foreach (DAL.Auftrag.PositionszeileItem posItem in auftrag.PositionszeileList)
 				{
                     vorhanden = false;
                     foreach (DAL.Lagerbuchhaltung.LagerbewegungItemView LBIV in _FirmenDaten.LagerbewegungViewList)
@@ -1408,18 +1405,18 @@ namespace DAL.Diverses.Forms
 				adapterLB.InsertCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Wareneinkaufskonto", insertBDS.Wareneinkaufskonto));
 				adapterLB.InsertCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@Kundenauftrag", insertBDS.Kundenauftrag));
 				adapterLB.InsertCommand.Parameters.Add(new DBAL.SQL.Client.SqlParameter("@ArtikelID", insertBDS.ArtikelID));
-				int result = adapterLB.InsertCommand.ExecuteNonQuery();
+				adapterLB.InsertCommand.ExecuteNonQuery();
 			}
 
 			this._FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames("DELETE FROM $LAGERMENGEN$"));
 
-			DBAL.SQL.Client.SqlCommand command1 = new DBAL.SQL.Client.SqlCommand();
+			DBAL.SQL.Client.SqlCommand command = new DBAL.SQL.Client.SqlCommand();
 			string Bew = "INSERT INTO $LAGERMENGEN$ " +
 				"SELECT NEWID() AS ID, ArtikelID, Lager AS LagerID, SUM(Menge) AS Bestand FROM $LAGERBEWEGUNGEN$ GROUP BY ArtikelID, Lager ";
 			Bew = _FirmenDaten.Tabellennamen.ReplaceTablenames(Bew);
-			command1.CommandText = Bew;
-			command1.Connection = this._FirmenDaten.Database.ServerConnection;
-			command1.ExecuteNonQuery();
+			command.CommandText = Bew;
+			command.Connection = this._FirmenDaten.Database.ServerConnection;
+			command.ExecuteNonQuery();
 
 		}
 
@@ -1517,7 +1514,7 @@ namespace DAL.Diverses.Forms
 				DAL.Auftrag.KopfzeileItem auftragItem = auftrag;
 				DAL.Konstante.ZahlungsbedingungenItemView zabItem = new DAL.Konstante.ZahlungsbedingungenItemView(auftragItem.Zahlungsbedingung);
 				DateTime valutaOderRechnung = auftragItem.ValutadatumJN ? auftragItem.Valutadatum : auftragItem.Rechnungsdatum;
-				valutaOderRechnung = valutaOderRechnung.AddDays(new DAL.Konstante.ZahlungsbedingungenItemView(auftragItem.Zahlungsbedingung).Tage3);
+				valutaOderRechnung = valutaOderRechnung.AddDays(zabItem.Tage3);
 
 				DAL.Rechnungsjournal.OffenePosten OPP = new DAL.Rechnungsjournal.OffenePosten(this._FirmenDaten);
 				OPP.Refresh(auftragItem.Rechnungsnummer);
