@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using DAL.Firmendaten;
 using DAL.Common.Forms;
 
-using SqlCommand = DBAL.SQL.Client.SqlCommand;
-
 namespace DAL.Diverses.Forms
 {
 	/// <summary>
@@ -404,7 +402,7 @@ namespace DAL.Diverses.Forms
 			string Wert = "";
 
 			string sql = "SELECT Wert FROM $KONSTANTEN$ WHERE Kennung='#KENNUNG#' AND Nummer=#KONSTNR#";
-			sql = sql.Replace("#KENNUNG#", Kennung.ToString().Replace("'", "''"));
+			sql = sql.Replace("#KENNUNG#", Kennung.Replace("'", "''"));
 			sql = sql.Replace("#KONSTNR#", KonstantenNummer.ToString());
 
 			try
@@ -461,13 +459,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -508,13 +500,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -555,13 +541,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -602,13 +582,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -619,13 +593,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -636,13 +604,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -653,13 +615,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -670,13 +626,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -717,13 +667,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -764,13 +708,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -811,13 +749,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -858,13 +790,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -905,13 +831,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -952,13 +872,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdWert = new DBAL.SQL.Client.SqlCommand();
-				CmdWert.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdWert.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdWert.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 			}
 			catch
 			{
@@ -976,13 +890,7 @@ namespace DAL.Diverses.Forms
 
 			try
 			{
-				DBAL.SQL.Client.SqlCommand CmdAktivitaeten = new DBAL.SQL.Client.SqlCommand();
-				CmdAktivitaeten.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-				CmdAktivitaeten.Connection = this._FirmenDaten.Database.ServerConnection;
-				CmdAktivitaeten.CommandTimeout = 300;
-
 				_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 				meldung = "Beschreibung";
 			}
 			catch
@@ -1003,13 +911,7 @@ namespace DAL.Diverses.Forms
 
 				try
 				{
-					DBAL.SQL.Client.SqlCommand CmdAktivitaeten = new DBAL.SQL.Client.SqlCommand();
-					CmdAktivitaeten.CommandText = this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql);
-					CmdAktivitaeten.Connection = this._FirmenDaten.Database.ServerConnection;
-					CmdAktivitaeten.CommandTimeout = 300;
-
 					_FirmenDaten.Database.ServerConnection.ExecuteSQLQuery(this._FirmenDaten.Tabellennamen.ReplaceTablenames(sql));
-
 				}
 				catch
 				{
