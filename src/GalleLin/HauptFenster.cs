@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using DBAL;
 using DAL.Common.Forms;
 using DAL.Masterdaten;
-using DAL.Stammdaten;
+using DAL.Firmendaten;
 
 namespace GalleLin
 {
@@ -92,7 +92,7 @@ namespace GalleLin
 
 		private void FirmaWählen(FirmaItemView Firma)
 		{
-			FirmenStammdaten fd = new FirmenStammdaten(this._Database, Firma);
+			FirmenDaten fd = new FirmenDaten(this._Database, Firma);
 			this.Text = "GalleLin - " + Firma.Firmenname + " - Benutzer: " + this._Benutzer.Benutzername;
 			this.ProgrammZeigen(null);
 			foreach(ControlBaseFirmenDaten Alt in this._Programme)

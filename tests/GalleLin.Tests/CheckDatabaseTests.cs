@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using DAL.Diverses.Forms;
-using DAL.Stammdaten;
+using DAL.Firmendaten;
 using Xunit;
 
 namespace GalleLin.Tests
@@ -15,15 +15,15 @@ namespace GalleLin.Tests
 		private const string GutArtikel = "'00000000-0000-0000-0000-0000000000a2'";
 		private const string Auftrag = "'00000000-0000-0000-0000-0000000000c1'";
 
-		private static long Anzahl(FirmenStammdaten fd, string Tabelle)
+		private static long Anzahl(FirmenDaten fd, string Tabelle)
 		{
 			return Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM " + Tabelle));
 		}
 
 		/// <summary>Ein Auftrag (Rechnung 100 vom 10.05.2024, 10 Tage 2%, 30 Tage netto) mit offenem Posten, Kundeninfo und Kundenkonto vom 01.05.2024</summary>
-		private static FirmenStammdaten FirmaMitAuftrag()
+		private static FirmenDaten FirmaMitAuftrag()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			Testdatenbank.Sql(fd, "INSERT INTO $AUFTRÄGE$ (ID, KundenID, Verwaltungsnummer, Rechnungsnummer, Rechnungsdatum, Zahlungsbedingung, Auftragsart) " +
 				"SELECT " + Auftrag + ", " + Gut + ", 1, 100, '2024-05-10T00:00:00', z.ID, a.ID FROM $KONSTANTEN$ z, $KONSTANTEN$ a " +
 				"WHERE z.Kennung = 'ZAHLUNGSBED' AND z.Nummer = 2 AND a.Kennung = 'AUFTRAGART' AND a.Nummer = 0");
@@ -37,7 +37,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Der_Knopf_entfernt_was_zu_gelöschten_oder_fehlenden_Sätzen_gehört()
 		{
-			FirmenStammdaten fd = FirmaMitAuftrag();
+			FirmenDaten fd = FirmaMitAuftrag();
 			Testdatenbank.Sql(fd, "INSERT INTO $ADRESSEN$ (ID, Matchcode, Gelöscht) VALUES (" + Weg + ", 'WEG', 1) " +
 				"INSERT INTO $ADRESSEN$ (ID, Matchcode) VALUES (" + Gut + ", 'GUT') " +
 				"INSERT INTO $ADRESSEN$ (ID) VALUES ('00000000-0000-0000-0000-0000000000e1') " +
@@ -85,7 +85,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void AufträgeChecken_gleicht_offene_Posten_Kundeninfo_und_Kundenkonten_an_den_Auftrag_an()
 		{
-			FirmenStammdaten fd = FirmaMitAuftrag();
+			FirmenDaten fd = FirmaMitAuftrag();
 			new CheckDatabaseControl(fd).AufträgeChecken(fd.AuftragViewList(false));
 
 			Assert.Equal(1L, Anzahl(fd, "$OFFENEPOSTEN$ WHERE Beleg_Datum = '2024-05-10T00:00:00' AND Fällig = '2024-06-09T00:00:00'"));
@@ -96,7 +96,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void KorrekturRechnungsJournal_OP_schreibt_die_Zahlungen_ins_Rechnungsjournal()
 		{
-			FirmenStammdaten fd = FirmaMitAuftrag();
+			FirmenDaten fd = FirmaMitAuftrag();
 			new CheckDatabaseControl(fd).KorrekturRechnungsJournal_OP();
 			Assert.Equal(1L, Anzahl(fd, "$RECHNUNGSJOURNAL$ WHERE Rechnungsnummer = 100 AND Zahlung = 50 AND BezahltAm = '2024-06-01T00:00:00'"));
 		}
@@ -104,7 +104,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void KorrekturBelegArt_Kundeninfo_übernimmt_die_Auftragsart()
 		{
-			FirmenStammdaten fd = FirmaMitAuftrag();
+			FirmenDaten fd = FirmaMitAuftrag();
 			new CheckDatabaseControl(fd).KorrekturBelegArt_Kundeninfo(fd.AuftragViewList(false));
 			Assert.Equal(Testdatenbank.Wert(fd, "SELECT Auftragsart FROM $AUFTRÄGE$").ToString(), Testdatenbank.Wert(fd, "SELECT Auftragsart FROM $KUNDENINFO$"));
 		}
@@ -112,7 +112,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void SqlScriptsAusfuehren_löscht_die_leeren_Adressen()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			Testdatenbank.Sql(fd, "INSERT INTO $ADRESSEN$ (ID) VALUES ('00000000-0000-0000-0000-000000000000') " +
 				"INSERT INTO $ADRESSEN$ (ID) VALUES ('00000000-0000-0000-0000-0000000000e1') " +
 				"INSERT INTO $ADRESSEN$ (ID, Ort) VALUES ('00000000-0000-0000-0000-0000000000e2', 'Ulm')");

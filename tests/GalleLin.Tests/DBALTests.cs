@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using DBAL;
 using DAL.Common;
-using DAL.Stammdaten;
+using DAL.Firmendaten;
 using Xunit;
 
 namespace GalleLin.Tests
@@ -57,7 +57,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Ein_Block_mit_zwei_DELETE_löscht_die_richtigen_Zeilen()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			Testdatenbank.Sql(fd, "INSERT INTO $ADRESSEN$ (ID, Matchcode, Gelöscht) VALUES ('{00000000-0000-0000-0000-0000000000A1}', 'WEG', 1)");
 			Testdatenbank.Sql(fd, "INSERT INTO $ADRESSEN$ (ID, Matchcode, Gelöscht) VALUES ('00000000-0000-0000-0000-0000000000a2', 'BLEIBT', 0)");
 			Testdatenbank.Sql(fd, "INSERT INTO $ANSPRECHPARTNER$ (ID, KontaktID, AnsprechpartnerID) VALUES (NEWID(), '00000000-0000-0000-0000-0000000000a1', '00000000-0000-0000-0000-0000000000a2')");

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using DAL.Diverses.Forms;
-using DAL.Stammdaten;
+using DAL.Firmendaten;
 using Xunit;
 
 namespace GalleLin.Tests
@@ -18,7 +18,7 @@ namespace GalleLin.Tests
 			return b;
 		}
 
-		private static long Anzahl(FirmenStammdaten fd, string Tabelle)
+		private static long Anzahl(FirmenDaten fd, string Tabelle)
 		{
 			return Convert.ToInt64(Testdatenbank.Wert(fd, "SELECT count(*) FROM " + Tabelle));
 		}
@@ -26,7 +26,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Aktivitäten_vor_dem_Löschdatum_werden_gelöscht()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			Testdatenbank.Sql(fd, "UPDATE $KONSTANTEN$ SET Wert = '15.03.2020' WHERE Kennung = 'PROGSCHALTER' AND Nummer = 10");
 			DBAL.SQL.Client.SqlCommand cmd = new DBAL.SQL.Client.SqlCommand(fd.Tabellennamen.ReplaceTablenames("INSERT INTO $AKTIVITAETEN$ (ID, Termin) VALUES (NEWID(), @Termin)"), fd.Database.ServerConnection);
 			foreach(DateTime Termin in new DateTime[] { new DateTime(2020, 3, 14), new DateTime(2020, 3, 15), new DateTime(2020, 12, 1) })
@@ -48,7 +48,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Belege_werden_in_allen_fünf_Tabellen_gelöscht_bei_Nein_keine()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			string[] Arten = { "AB", "AN", "BE", "LI", "RE" };
 			foreach(string Art in Arten)
 				Testdatenbank.Sql(fd, "INSERT INTO $BELEGE_" + Art + "$ (ID, Belegdatum) VALUES (NEWID(), '1999-12-31T00:00:00') INSERT INTO $BELEGE_" + Art + "$ (ID, Belegdatum) VALUES (NEWID(), '2000-01-01T00:00:00')");
@@ -69,7 +69,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Ein_fehlendes_Löschdatum_wird_gemeldet_und_nichts_gelöscht()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			Testdatenbank.Sql(fd, "UPDATE $KONSTANTEN$ SET Wert = '' WHERE Kennung = 'PROGSCHALTER' AND Nummer = 12");
 			Testdatenbank.Sql(fd, "INSERT INTO $ARCHIVANGEBOTE$ (ID, Angebotsdatum) VALUES (NEWID(), '1999-12-31T00:00:00')");
 			Bediener b = Klicken(new DatabaseTools(fd), "ArchivAngeboteLoeschen_Click", "Kein gültiges Löschdatum in PROGSCHALTER 12|OK");
@@ -80,7 +80,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Eine_fehlende_Tabelle_wird_gemeldet_und_das_Programm_geht_weiter()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			Testdatenbank.Sql(fd, "DROP TABLE $KUNDENINFO$");
 			Bediener b = Klicken(new DatabaseTools(fd), "KundenInfoPerLoeschdatumLoeschen_Click", "PROGSCHALTER 110|Yes", "Fehler beim Kundeninfo löschen|OK", "Programm beendet|OK");
 			Assert.Equal(3, b.Protokoll.Count);

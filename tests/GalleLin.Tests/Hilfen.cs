@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DBAL;
 using DAL.Masterdaten;
-using DAL.Stammdaten;
+using DAL.Firmendaten;
 using Mono.Data.Sqlite;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -44,20 +44,20 @@ namespace GalleLin.Tests
 		}
 
 		/// <summary>Die Firma auf einem neuen Server, ihre Tabellen durch das Datenbankupdate des Programms angelegt.</summary>
-		public static FirmenStammdaten Firma()
+		public static FirmenDaten Firma()
 		{
 			ServerConnection con = Verbinden(NeuerServer(13, 2, 30));
 			MasterDaten md = new MasterDaten(con.CurrentDatabase);
 			new DAL.DatabaseUpdate.DatabaseUpdate(con.CurrentDatabase, md, typeof(Programm).Assembly.GetName()).PerformUpdate(false);
-			return new FirmenStammdaten(con.CurrentDatabase, md.Firmen[0]);
+			return new FirmenDaten(con.CurrentDatabase, md.Firmen[0]);
 		}
 
-		public static void Sql(FirmenStammdaten fd, string SQL)
+		public static void Sql(FirmenDaten fd, string SQL)
 		{
 			fd.Database.ServerConnection.ExecuteSQLQuery(fd.Tabellennamen.ReplaceTablenames(SQL));
 		}
 
-		public static object Wert(FirmenStammdaten fd, string SQL)
+		public static object Wert(FirmenDaten fd, string SQL)
 		{
 			return fd.Database.ServerConnection.ExecuteScalar(fd.Tabellennamen.ReplaceTablenames(SQL));
 		}

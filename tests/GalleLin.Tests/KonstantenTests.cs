@@ -9,7 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DAL.Konstante;
 using DAL.Konstante.Forms;
-using DAL.Stammdaten;
+using DAL.Firmendaten;
 using Xunit;
 
 namespace GalleLin.Tests
@@ -22,7 +22,7 @@ namespace GalleLin.Tests
 		}
 
 		/// <summary>D040 in einem Fenster, Filter Kennung und Nummer gesetzt</summary>
-		private static KonstantenListeControl D040(FirmenStammdaten fd, string Von, string Bis, string NummerVon, string NummerBis)
+		private static KonstantenListeControl D040(FirmenDaten fd, string Von, string Bis, string NummerVon, string NummerBis)
 		{
 			KonstantenListeControl c = new KonstantenListeControl(fd);
 			Form f = new Form();
@@ -49,7 +49,7 @@ namespace GalleLin.Tests
 		[Fact]
 		public void Leere_und_zehnstellige_Nummern_und_eine_Firma_ohne_Konstanten_bringen_D040_nicht_zum_Absturz()
 		{
-			FirmenStammdaten fd = Testdatenbank.Firma();
+			FirmenDaten fd = Testdatenbank.Firma();
 			KonstantenListeControl c = D040(fd, "PROGSCHALTER", "PROGSCHALTER", "", "9999999999");
 			c.Search(null, EventArgs.Empty);
 			Assert.Equal(10, Feld<KonstanteListView>(c, "ListViewConstants").Items.Count);

@@ -6,7 +6,6 @@ using Teslab.AutoScalePanel;
 using System.Windows.Forms;
 using Teslab.DoubleTextBox;
 using DAL.Firmendaten;
-using DAL.Stammdaten;
 using DAL.Common;
 
 namespace DAL.Konstante.Forms
@@ -32,7 +31,7 @@ namespace DAL.Konstante.Forms
 
 		public KonstantenListeControl(FirmenDaten fd) : base(fd)
 		{
-			this._KonstanteViewList = ((FirmenStammdaten)this._FirmenDaten).Konstanten.Alle;
+			this._KonstanteViewList = this._FirmenDaten.Konstanten.Alle;
 
 
 			this.InitializeComponent();
@@ -57,7 +56,7 @@ namespace DAL.Konstante.Forms
 			this.ComboBoxKennungBis.Items.Clear();
 			Int32 i = -1;
 			
-			foreach(KonstantenItemView k in ((FirmenStammdaten)this._FirmenDaten).Konstanten.Alle)
+			foreach(KonstantenItemView k in this._FirmenDaten.Konstanten.Alle)
 			{
 				if (i == -1)
 				{
@@ -272,9 +271,8 @@ namespace DAL.Konstante.Forms
 
 		private void FillKonstantenViewList()
 		{
-			KonstantenViewList temp = ((FirmenStammdaten)this._FirmenDaten).Konstanten.Alle;
 			this._KonstanteViewList = KonstantenViewList.Empty;
-			foreach (KonstantenItemView kiw in temp)
+			foreach (KonstantenItemView kiw in this._FirmenDaten.Konstanten.Alle)
 			{
 				if ((String.Compare(kiw.Kennung.ToUpper(), this.ComboBoxKennungVon.Text.ToUpper()) >= 0) &&
 					(String.Compare(kiw.Kennung.ToUpper(), this.ComboBoxKennungBis.Text.ToUpper()) <= 0))
@@ -289,19 +287,19 @@ namespace DAL.Konstante.Forms
 
 		private string MakeReportDescription()
 		{
-			string tmpString = "";
+			string beschreibung = "";
 			if (this.ComboBoxKennungVon.Text != "")
 			{
-				tmpString += "\nKennung von: "+this.ComboBoxKennungVon.Text+
+				beschreibung += "\nKennung von: "+this.ComboBoxKennungVon.Text+
 							" bis: "+this.ComboBoxKennungBis.Text+"\n";
 			}
 			if (this.TextBoxNummerVon.Text != "")
 			{
-				tmpString += "Nummer von:  "+this.TextBoxNummerVon.Text+
+				beschreibung += "Nummer von:  "+this.TextBoxNummerVon.Text+
 							 " bis: "+this.TextBoxNummerBis.Text;
 			}				
 			
-			return tmpString;
+			return beschreibung;
 		}
 
 		#endregion
