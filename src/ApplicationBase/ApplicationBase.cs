@@ -92,8 +92,7 @@ namespace ApplicationBase
 		protected int StartUpLogin(bool ShowAdministratorAccount)
 		{
 			// Liest die aktuelle Server-Login-Info aus den Einstellungen
-			string FileName = @"GALLELIN.config";
-			ConfigurationSettings.ConfigFileName = FileName;
+			ConfigurationSettings.ConfigFileName = @"GALLELIN.config";
 			ConfigurationSettings.CryptoKey = "CONFIG_CRYPTO_KEY_PLACEHOLDER";
 			ConfigurationSettings.AppSettings.XmlRoot = "configuration/appSettings";
 
@@ -398,18 +397,16 @@ namespace ApplicationBase
 						Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 
 						// Setze Standardpfad
-						string STR1 = "C:\\GalleLin Daten";
-						string STR2 = "C:\\GalleLin Daten";
+						string Standardpfad = "C:\\GalleLin Daten";
 												
 						SQLQuery = "SELECT Wert FROM $KONSTANTEN$ WHERE Kennung = 'PFADNAME' AND Nummer = 99";
 						SQLQuery = tn.ReplaceTablenames(SQLQuery);
 						string Wert = (string)Database.ServerConnection.ExecuteScalar(SQLQuery);
 						
-						STR2 = Wert;
-						if(STR2 == "")
+						if(Wert == "")
 						{
 							SQLQuery = "UPDATE $KONSTANTEN$ SET Wert='#GalleLinDatenPath#' WHERE Kennung = 'PFADNAME' AND NUMMER = 99";
-							SQLQuery = SQLQuery.Replace("#GalleLinDatenPath#", STR1);
+							SQLQuery = SQLQuery.Replace("#GalleLinDatenPath#", Standardpfad);
 							SQLQuery = tn.ReplaceTablenames(SQLQuery);
 							Database.ServerConnection.ExecuteSQLQuery(SQLQuery);
 						}

@@ -139,13 +139,13 @@ namespace ApplicationBase
 
 		private void LinkLabelLogin_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			foreach(BenutzerItemView tmpItemView in _BenutzerList)
+			foreach(BenutzerItemView bView in _BenutzerList)
 			{
-				if(tmpItemView.Benutzername == ComboBoxBenutzer.Text)
+				if(bView.Benutzername == ComboBoxBenutzer.Text)
 				{
-					if(TextBoxPassword.Text == tmpItemView.Passwort)
+					if(TextBoxPassword.Text == bView.Passwort)
 					{
-						BenutzerItemView = tmpItemView;
+						BenutzerItemView = bView;
 						DialogResult = DialogResult.OK;
 						Close();
 					}
