@@ -33,11 +33,11 @@ namespace ApplicationBase
 			this.Focus();
 			ComboBoxBenutzer.Select();
 		}
-		public LoginDialog(DAL.Masterdaten.BenutzerItemView[] _BenutzerList, bool ShowAdministratorAccount) : this()
+		public LoginDialog(DAL.Masterdaten.BenutzerItemView[] BenutzerList, bool ShowAdministratorAccount) : this()
 		{
 			// User Besonderheiten
-			this._BenutzerList = _BenutzerList;
-			foreach(BenutzerItemView bView in _BenutzerList)
+			this._BenutzerList = BenutzerList;
+			foreach(BenutzerItemView bView in BenutzerList)
 			{
 				if(bView.Benutzername != "Administrator" || ShowAdministratorAccount )
 					ComboBoxBenutzer.Items.Add(bView.Benutzername);
